@@ -1,0 +1,18 @@
+using System;
+using System.Net.NetworkInformation;
+
+namespace Solletia.Basic.NET {
+    public class InternetChecker {
+        public static bool IsInternetAvailable() {
+            try {
+                Ping myPing = new Ping();
+                String host = "www.google.com";
+                PingReply reply = myPing.Send(host);
+                return (reply.Status == IPStatus.Success);
+            }
+            catch (PingException e) {
+                return (false);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SmartDisplay.MAUI;
+
+public partial class Resource : global::_Microsoft.Android.Resource.Designer.ResourceConstant {
+	
+	public Resource()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace SmartDisplay.MAUI.Components;
+
+public class _Imports
+{
+    protected void Execute()
+    {
+    }
+}

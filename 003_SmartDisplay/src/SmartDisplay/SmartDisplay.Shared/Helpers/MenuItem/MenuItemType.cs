@@ -1,0 +1,10 @@
+namespace SmartDisplay.Helpers.MenuItem
+{
+    public enum MenuItemType
+    {
+        None,
+        Page,
+        Switch,
+        Select
+    }
+}
