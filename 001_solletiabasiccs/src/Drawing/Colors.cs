@@ -240,6 +240,15 @@ namespace Solletia.Basic.Drawing
                     strR = matches[0].Groups["R"].Value;
                     strG = matches[0].Groups["G"].Value;
                     strB = matches[0].Groups["B"].Value;
+
+                    //Skrátený tvar: každá číslica sa zdvojí (#F80 = #FF8800)
+                    if (strA.Length == 1) strA += strA;
+                    if (strR.Length == 1)
+                    {
+                        strR += strR;
+                        strG += strG;
+                        strB += strB;
+                    }
                 }
 
                 c_A = (byte)Convert.ToUInt32(strA, 16);

@@ -315,7 +315,7 @@ namespace Solletia.Basic {
             try {
                 double xRounded = x * Factor;
                 double RndResult = System.Math.Truncate(xRounded + (0.5 * System.Math.Sign(x)));
-                if (xRounded - (int)xRounded == 0.5 && RndResult / 2 != (int)(RndResult / 2)) {
+                if (System.Math.Abs(xRounded - (int)xRounded) == 0.5 && RndResult / 2 != (int)(RndResult / 2)) {
                     RndResult -= System.Math.Sign(x);
                 }
                 return (decimal)(RndResult / Factor);
