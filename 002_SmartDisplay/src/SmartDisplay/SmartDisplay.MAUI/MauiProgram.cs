@@ -1,4 +1,4 @@
-using Zalvono.OBERON.ServicesCashRegisterGen2.Client;
+using Exa.OBERON.ServicesCashRegisterGen2.Client;
 using Microsoft.AspNetCore.Components.WebView.Maui;
 using MudBlazor.Services;
 using SmartDisplay.MAUI.Services;

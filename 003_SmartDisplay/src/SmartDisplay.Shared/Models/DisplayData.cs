@@ -1,4 +1,4 @@
-using Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay;
+using Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay;
 using System;
 
 namespace SmartDisplay.Shared.Models
@@ -44,7 +44,7 @@ namespace SmartDisplay.Shared.Models
 			}
 		}
 
-		public void From(Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayData u_WsDisplayData)
+		public void From(Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayData u_WsDisplayData)
 		{
 			try
 			{

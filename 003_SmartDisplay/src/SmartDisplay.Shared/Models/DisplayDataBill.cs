@@ -1,4 +1,4 @@
-using Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay;
+using Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay;
 using System;
 using System.Collections.Generic;
 
@@ -45,7 +45,7 @@ namespace SmartDisplay.Shared.Models
 			}
 		}
 
-		public void From(Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayDataBill u_WsDisplayDataBill)
+		public void From(Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayDataBill u_WsDisplayDataBill)
 		{
 			try
 			{
@@ -119,7 +119,7 @@ namespace SmartDisplay.Shared.Models
 
 
 
-		public void From(Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayDataBillItem u_WsDisplayDataBillItem)
+		public void From(Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayDataBillItem u_WsDisplayDataBillItem)
 		{
 			try
 			{

@@ -1,4 +1,4 @@
-using Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay;
+using Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay;
 using System;
 
 namespace SmartDisplay.Shared.Models
@@ -26,7 +26,7 @@ namespace SmartDisplay.Shared.Models
 			}
 		}
 
-		public void From(Zalvono.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayDataTexts u_WsDisplayDataTexts)
+		public void From(Exa.OBERON.ServicesCashRegisterGen2.Client.Models.CustomerDisplay.DisplayDataTexts u_WsDisplayDataTexts)
 		{
 			try
 			{

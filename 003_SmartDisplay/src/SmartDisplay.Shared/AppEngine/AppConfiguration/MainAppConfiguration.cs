@@ -82,11 +82,11 @@ namespace SmartDisplay.Shared.AppEngine.AppConfiguration
         private const string CONST_ClassName = "AppConfiguration";
 
 
-        private Engine.AppEngine _AppEngine;
+        private AppEngine _AppEngine;
         public readonly WebServiceSettings WebServiceSettings;
         public readonly SmartDispley SmartDisplaySettings;
 
-        public MainAppConfiguration(Engine.AppEngine u_AppEngine)
+        public MainAppConfiguration(AppEngine u_AppEngine)
         {
             _AppEngine = u_AppEngine;
 

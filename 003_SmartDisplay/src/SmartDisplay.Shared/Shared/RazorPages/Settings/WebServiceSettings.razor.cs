@@ -1,5 +1,5 @@
 using Solletia.Basic.Exceptions;
-using Solletia.OBERON.ServicesCashRegisterGen2.Client;
+using Exa.OBERON.ServicesCashRegisterGen2.Client;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using SmartDisplay.Shared.AppEngine;
@@ -49,7 +49,7 @@ public partial class WebServiceSettings : ComponentBase
 
         try
         {
-            var _webServiceSettings = new AppConfiguration.WebServiceSettings(_appEngine._localStorage);
+            var _webServiceSettings = new AppEngine.AppConfiguration.WebServiceSettings(_appEngine._localStorage);
             _webServiceSettings.URL = iPAddress;
             _webServiceSettings.UserName = userName;
             _webServiceSettings.UserPassword = userPassword;
