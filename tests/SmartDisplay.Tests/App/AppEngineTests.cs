@@ -81,6 +81,24 @@ public class AppEngineTests
 	}
 
 	[Fact]
+	public async Task RunTimeData_ReportsServiceErrors()
+	{
+		await using OberonTestServer server = await Start();
+		using AppEngine engine = server.CreateEngine();
+
+		var notConnected = await engine.RunTimeData.LoadDevices();
+		Assert.False(notConnected.Result);
+		Assert.Equal("DeviceList Unknown Error.", notConnected.Message);
+
+		Assert.True((await engine.Connect()).Result);
+		engine.AppConfiguration.SmartDisplaySettings.CustomerDisplayName = "Displej X";
+		var unknownDisplay = await engine.RunTimeData.LoadDispayData();
+		Assert.False(unknownDisplay.Result);
+		Assert.Equal(1002, unknownDisplay.ErrNumber);
+		Assert.Contains("CustomerDisplay_Get Error: Neznámy zákaznícky displej 'Displej X'", unknownDisplay.Message);
+	}
+
+	[Fact]
 	public async Task Disconnect_StopsPolling_AppStartResumesWithOneLoop()
 	{
 		await using OberonTestServer server = await Start();

@@ -140,4 +140,19 @@ public class PagesTests
 		Assert.Equal(CONST_DISPLAY2, page.Find(".item-value").TextContent);
 		Assert.Equal(CONST_DISPLAY2, server.CreateEngine(false).AppConfiguration.SmartDisplaySettings.CustomerDisplayName);
 	}
+
+	[Fact]
+	public async Task MainSettings_FailedLoadDevices_ShowsMessage()
+	{
+		await using OberonTestServer server = await Start();
+		using AppEngine engine = server.CreateEngine();
+		await using BunitContext ctx = CreateContext(engine);
+		var dialogs = ctx.Render<MudDialogProvider>();
+		var page = ctx.Render<MainSettings>();
+
+		page.FindAll(".settings-item")[1].Click();
+
+		dialogs.WaitForAssertion(() => Assert.Equal("DeviceList Unknown Error.", dialogs.Find(".mud-dialog-content").TextContent.Trim()), CONST_WAIT);
+		Assert.Empty(page.FindAll(".custom-select-container"));
+	}
 }
