@@ -116,7 +116,9 @@ public class AppEngineTests
 		await engine.AppStart();
 		await engine.AppStart();
 		Assert.Equal("Káva", engine.RunTimeData.DisplayData.Bill.Items.Single().Name);
-		await Task.Delay(1000);
+		// each AppStart loads the data once, and the resumed poll catches up with the Set made while disconnected
+		Assert.True(await WaitFor(() => changes == 3));
+		await Task.Delay(500);
 		changes = 0;
 
 		await server.Set(CONST_DISPLAY1, Bill(("Kakao", 1, 2.1M)));

@@ -14,8 +14,10 @@ namespace Solletia.Basic.Extensions.Hosting
             {
                 if (!lc_StopRequested) { return; }
 
-                //Zastavovaná služba - počká sa na jej koniec
+                //Služba sa ešte zastavuje: počká sa na jej koniec, ďalšie spustenia medzitým nič nerobia
+                lc_StopRequested = false;
                 await Task.WhenAny(ExecuteTask);
+                if (lc_StopRequested) { return; }
             }
 
             lc_StopRequested = false;
