@@ -63,6 +63,13 @@ public class PagesTests
 		Assert.Contains("PayMe", payment.Markup);
 		Assert.Empty(payment.FindAll(".item-row"));
 
+		string firstQRCode = payment.Find("img.qr-code").GetAttribute("src");
+		model.From(new DisplayData { ShowMode = 24, Payment = new DisplayDataPayment { QRCodeData = "https://payme.sk/2/e/PME?AM=21.00" } });
+		payment.Render(p => p.Add(d => d.displayData, model));
+		string expectedQRCode = ctx.Render<QRCode>(p => p.Add(q => q.qrCodeContent, "https://payme.sk/2/e/PME?AM=21.00")).Find("img").GetAttribute("src");
+		Assert.NotEqual(firstQRCode, payment.Find("img.qr-code").GetAttribute("src"));
+		Assert.Equal(expectedQRCode, payment.Find("img.qr-code").GetAttribute("src"));
+
 		model.From(new DisplayData { ShowMode = 31, Texts = new DisplayDataTexts { TextHtml1 = "<b>Zaplatené</b>", TextHtml2 = "Dovidenia" } });
 		var texts = ctx.Render<Display>(p => p.Add(d => d.displayData, model));
 

@@ -11,6 +11,8 @@ public class DateAndTimeTests
 	public void Json_And_Soap_Conversions()
 	{
 		Assert.Equal(new DateTime(2019, 12, 9, 17, 0, 0), DateAndTime.Convert_DateTime_FromJSON("/Date(1575910800000)/"));
+		Assert.Equal(new DateTime(2019, 12, 9, 17, 0, 0), DateAndTime.Convert_DateTime_FromJSON("/Date(1575910800000+0100)/"));
+		Assert.Equal(new DateTime(1969, 12, 31, 23, 0, 0), DateAndTime.Convert_DateTime_FromJSON("/Date(-3600000-0100)/"));
 		Assert.Equal(new DateTime(2019, 12, 9), DateAndTime.Convert_DateTime_FromJSON("/Date(1575910800000)/", true));
 		Assert.Equal(default, DateAndTime.Convert_DateTime_FromJSON("null"));
 		Assert.Equal(default, DateAndTime.Convert_DateTime_FromJSON("/Date(x)/"));

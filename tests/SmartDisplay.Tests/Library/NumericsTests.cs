@@ -12,6 +12,8 @@ public class NumericsTests
 		Assert.Equal(-2.35M, Numerics.Round(-2.345M, 2, Numerics.enm_RoundType.Math));
 		Assert.Equal(2.34M, Numerics.Round(2.349M, 2, Numerics.enm_RoundType.Down));
 		Assert.Equal(2.35M, Numerics.Round(2.341M, 2, Numerics.enm_RoundType.Up));
+		Assert.Equal(-3.4M, Numerics.Round(-3.45M, 1, Numerics.enm_RoundType.Down));
+		Assert.Equal(-3.5M, Numerics.Round(-3.45M, 1, Numerics.enm_RoundType.Up));
 		Assert.Equal(2.35M, Numerics.Round(2.3449M, 2, Numerics.enm_RoundType.MathWages));
 		Assert.Equal(0M, Numerics.Round(0M, 2, Numerics.enm_RoundType.Up));
 	}

@@ -108,6 +108,11 @@ namespace Solletia.Basic {
                     return default;
                 }
                 string vJSON = u_JSONDateString.Replace("/Date(", "").Replace(")/", "");
+                //Odstránenie časového posunu (+hhmm alebo -hhmm) za číslom
+                int vOffset = vJSON.IndexOfAny(new[] { '+', '-' }, 1);
+                if (vOffset > 0) {
+                    vJSON = vJSON.Substring(0, vOffset);
+                }
                 vObject = vObject.AddMilliseconds(Convert.ToInt64(vJSON));
 
 

@@ -268,7 +268,7 @@ namespace Solletia.Basic {
                     if (u_Places >= 0) {
                         v_X = Convert.ToDecimal(System.Math.Truncate(u_Number * Convert.ToDecimal(System.Math.Pow(10d, u_Places + 1))));
                         v_X = v_X / 10;
-                        v_X = System.Math.Floor(v_X);
+                        v_X = System.Math.Truncate(v_X);
                         v_X = Convert.ToDecimal(Convert.ToDouble(v_X) / System.Math.Pow(10d, u_Places));
                     }
 
@@ -277,7 +277,7 @@ namespace Solletia.Basic {
                     if (u_Places >= 0) {
                         v_X = Convert.ToDecimal(System.Math.Truncate(u_Number * Convert.ToDecimal(System.Math.Pow(10d, u_Places + 1))));
                         v_X = v_X / 10;
-                        v_X = System.Math.Ceiling(v_X);
+                        v_X = v_X < 0 ? System.Math.Floor(v_X) : System.Math.Ceiling(v_X);
                         v_X = Convert.ToDecimal(Convert.ToDouble(v_X) / System.Math.Pow(10d, u_Places));
                     }
 

@@ -14,7 +14,7 @@ public partial class QRCode : ComponentBase
 	private string Base64QrCode { get; set; } = string.Empty;
 	private string QRCodeImgData { get; set; } = string.Empty;
 
-	protected override async Task OnInitializedAsync()
+	protected override async Task OnParametersSetAsync()
 	{
 		await GenerateQRCode();
 	}
