@@ -296,7 +296,7 @@ namespace Solletia.Basic.Drawing
                 if (!u_PreserveOpacity)
                 {
                     //vynútenie min prehľadnosti
-                    m_Opacity = System.Math.Max(m_Source.A, (byte)127);
+                    m_Opacity = System.Math.Max(m_Opacity, (byte)127);
                 }
 
                 //získanie Hue;
@@ -382,9 +382,9 @@ namespace Solletia.Basic.Drawing
                 double G = u_Color.G / 255d;
                 double B = u_Color.B / 255d;
 
-                double red = R <= (0.3928) ? R / 12.92 : System.Math.Pow((R + 0.055) / 1.055, 2.4);
-                double green = G <= (0.3928) ? G / 12.92 : System.Math.Pow((G + 0.055) / 1.055, 2.4);
-                double blue = B <= (0.3928) ? B / 12.92 : System.Math.Pow((B + 0.055) / 1.055, 2.4);
+                double red = R <= (0.03928) ? R / 12.92 : System.Math.Pow((R + 0.055) / 1.055, 2.4);
+                double green = G <= (0.03928) ? G / 12.92 : System.Math.Pow((G + 0.055) / 1.055, 2.4);
+                double blue = B <= (0.03928) ? B / 12.92 : System.Math.Pow((B + 0.055) / 1.055, 2.4);
 
                 result = (0.2126 * red) + (0.7152 * green) + (0.0722 * blue);
             }
@@ -526,7 +526,7 @@ namespace Solletia.Basic.Drawing
                     {
                         value = 255;
                     }
-                    prp_Lightness = System.Math.Round((double)(value / (double)(255)), 2, MidpointRounding.AwayFromZero);
+                    prp_Lightness = System.Math.Round((double)(value / (double)(255)), 3, MidpointRounding.AwayFromZero);
                 }
             }
 
@@ -734,6 +734,11 @@ namespace Solletia.Basic.Drawing
                 else
                 {
                     m_Result = u_HsvHue2 - u_HsvHue1;
+                }
+                //Hue je kruh: vzdialenosť sa berie kratšou stranou
+                if (m_Result > 0.5)
+                {
+                    m_Result = 1 - m_Result;
                 }
                 return m_Result;
             }

@@ -19,6 +19,7 @@ public class CodeDomTests
 	{
 		public int Number { get; set; }
 		public DateTime Date { get; set; }
+		public DateTime? Paid { get; set; }
 		public string Name { get; set; }
 	}
 
@@ -29,6 +30,7 @@ public class CodeDomTests
 		Assert.Equal(new[] { "Prvý", "Druhý" }, Solletia.Basic.CodeDom.Enum.EnumGetItems<string, enm_Test>(Solletia.Basic.CodeDom.Enum.EnumItemTypes.AttributeDescription));
 		Assert.Equal(new[] { enm_Test.First, enm_Test.Second, enm_Test.Third }, Solletia.Basic.CodeDom.Enum.EnumGetItems<enm_Test, enm_Test>(Solletia.Basic.CodeDom.Enum.EnumItemTypes.EnumValue));
 		Assert.Null(Solletia.Basic.CodeDom.Enum.EnumGetItems<string, enm_Test>(Solletia.Basic.CodeDom.Enum.EnumItemTypes.AttributeCategory));
+		Assert.Equal(new[] { 0, 1, 2 }, Solletia.Basic.CodeDom.Enum.EnumGetItems<int, enm_Test>(Solletia.Basic.CodeDom.Enum.EnumItemTypes.EnumIndex));
 
 		Assert.Equal(new[] { "Prvý", "Druhý" }, Solletia.Basic.CodeDom.Enum.GetDescriptions(typeof(enm_Test)));
 		Assert.Equal(enm_Test.Second, Solletia.Basic.CodeDom.Enum.GetEnumValues(typeof(enm_Test))[1].Value);
@@ -67,6 +69,13 @@ public class CodeDomTests
 		Assert.Equal(new[] { null, b, c, a }, rows);
 		rows.Sort(new UniversalPropertyComparer<Row>("Name", ListSortDirection.Descending));
 		Assert.Equal(new[] { b, a, c, null }, rows);
+
+		a.Paid = new DateTime(2025, 3, 1);
+		c.Paid = new DateTime(2025, 1, 1);
+		var paid = new List<Row> { a, b, c };
+		paid.Sort(new UniversalPropertyComparer<Row>("Paid"));
+		Assert.Equal(new[] { b, c, a }, paid);
+		Assert.Throws<InvalidOperationException>(() => paid.Sort(new UniversalPropertyComparer<Row>("Unknown")));
 	}
 
 	[Fact]

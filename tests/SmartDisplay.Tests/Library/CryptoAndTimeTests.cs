@@ -17,7 +17,8 @@ public class CryptoAndTimeTests
 		Assert.False(string.IsNullOrEmpty(encrypted));
 		Assert.NotEqual("Zákaznícky displej 1", encrypted);
 		Assert.Equal("Zákaznícky displej 1", Crypto.DecryptText(encrypted, "kľúč", u_Type));
-		Assert.NotEqual("Zákaznícky displej 1", Crypto.DecryptText(encrypted, "iný kľúč", u_Type));
+		Assert.Null(Crypto.DecryptText(encrypted, "iný kľúč", u_Type));
+		Assert.Null(Crypto.EncryptText("Zákaznícky displej 1", null, u_Type));
 	}
 
 	[Fact]

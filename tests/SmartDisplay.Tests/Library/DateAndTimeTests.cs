@@ -21,6 +21,7 @@ public class DateAndTimeTests
 		Assert.Equal("0001-01-01T00:00:00", DateAndTime.Convert_DateTime_ToSOAP(default));
 		Assert.Equal(lc_Date, DateAndTime.Convert_DateTime_FromSOAP("2022-10-15T13:47:10"));
 		Assert.Equal(lc_Date.AddMilliseconds(123), DateAndTime.Convert_DateTime_FromSOAP("2022-10-15T13:47:10.123Z"));
+		Assert.Equal(lc_Date.AddMilliseconds(123), DateAndTime.Convert_DateTime_FromSOAP("2022-10-15T13:47:10.123+0100"));
 		Assert.Equal(lc_Date.Date, DateAndTime.Convert_DateTime_FromSOAP("2022-10-15T13:47:10", true));
 		Assert.Equal(default, DateAndTime.Convert_DateTime_FromSOAP("0001-01-01T00:00:00"));
 		Assert.Equal(default, DateAndTime.Convert_DateTime_FromSOAP("15.10.2022"));

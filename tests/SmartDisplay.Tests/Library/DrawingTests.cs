@@ -39,6 +39,14 @@ public class DrawingTests
 		Assert.Equal(Color.White.ToArgb(), Colors.GetContrastColorBlackWhite(Color.Black).ToArgb());
 		Assert.Equal(Color.White.ToArgb(), Colors.GetContrastColorBlackWhite(Color.Navy).ToArgb());
 		Assert.Equal(Color.Black.ToArgb(), Colors.GetContrastColorBlackWhite(Color.Yellow, true).ToArgb());
+		Assert.Equal(Color.Black.ToArgb(), Colors.GetContrastColorBlackWhite(Color.FromArgb(255, 100, 0)).ToArgb());
+	}
+
+	[Fact]
+	public void HueDistance_AroundTheCircle()
+	{
+		Assert.Equal(0.1, Colors.stc_HSL.HueDistance(0.95, 0.05), 6);
+		Assert.Equal(0.3, Colors.stc_HSL.HueDistance(0.2, 0.5), 6);
 	}
 
 	[Fact]

@@ -12,6 +12,7 @@ public class NumericsTests
 		Assert.Equal(-2.35M, Numerics.Round(-2.345M, 2, Numerics.enm_RoundType.Math));
 		Assert.Equal(2.34M, Numerics.Round(2.349M, 2, Numerics.enm_RoundType.Down));
 		Assert.Equal(2.35M, Numerics.Round(2.341M, 2, Numerics.enm_RoundType.Up));
+		Assert.Equal(3.5M, Numerics.Round(3.401M, 1, Numerics.enm_RoundType.Up));
 		Assert.Equal(-3.4M, Numerics.Round(-3.45M, 1, Numerics.enm_RoundType.Down));
 		Assert.Equal(-3.5M, Numerics.Round(-3.45M, 1, Numerics.enm_RoundType.Up));
 		Assert.Equal(2.35M, Numerics.Round(2.3449M, 2, Numerics.enm_RoundType.MathWages));
@@ -52,6 +53,23 @@ public class NumericsTests
 		Assert.True("12,5".IsNumeric());
 		Assert.False("abc".IsNumeric());
 		Assert.False(((string)null).IsNumeric());
+	}
+
+	[Fact]
+	public void Format_Point_PlacesAndThousands()
+	{
+		Assert.Equal("1 234.50", Numerics.Format_Point(1234.5M, 2, true));
+		Assert.Equal("1234.5", Numerics.Format_Point(1234.5M, 1));
+		Assert.Equal("1234.50", Numerics.Format_Point(1234.5M));
+	}
+
+	[Fact]
+	public void ConvertVB6_To_Boolean_FromBoxedNumberOrText()
+	{
+		Assert.True(Numerics.ConvertVB6_To_Boolean((object)(byte)1));
+		Assert.True(Numerics.ConvertVB6_To_Boolean((object)1));
+		Assert.True(Numerics.ConvertVB6_To_Boolean((object)"1"));
+		Assert.False(Numerics.ConvertVB6_To_Boolean((object)0));
 	}
 
 	[Fact]

@@ -55,6 +55,10 @@ namespace Solletia.Basic.CodeDom
                             case EnumItemTypes.EnumValue:
                                 o_item = fi.GetValue(type);
                                 break;
+                            case EnumItemTypes.EnumIndex:
+                                //každá položka sa pridá, poradie je teda počet doteraz pridaných
+                                o_item = result.Count;
+                                break;
                         }
                         if (!u_IgnoreEmptyName || o_item != null)
                         {

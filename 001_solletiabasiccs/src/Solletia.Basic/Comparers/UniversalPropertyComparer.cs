@@ -55,6 +55,11 @@ namespace Solletia.Basic.Comparers
                 }
                 if (lc_xvalue is DateTime)
                 {
+                    //prázdny dátum je menší, rovnako ako prázdny reťazec nižšie
+                    if (lc_yvalue == null)
+                    {
+                        return 1;
+                    }
                     if ((DateTime)lc_xvalue > (DateTime)lc_yvalue)
                     {
                         return 1;
@@ -85,7 +90,7 @@ namespace Solletia.Basic.Comparers
             }
             catch (Exception)
             {
-                return 0;
+                throw;
             }
         }
     }

@@ -182,7 +182,8 @@ namespace Solletia.Basic {
                     vObject = DateTime.ParseExact(u_SOAPDateString, "yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                 }
                 else {
-                    vObject = DateTime.ParseExact(u_SOAPDateString, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+                    //Tvar bez časového posunu alebo s milisekundami a posunom (+0100); čas sa berie tak, ako je zapísaný
+                    vObject = DateTimeOffset.ParseExact(u_SOAPDateString, new[] { "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm:ss.fffzzz" }, CultureInfo.InvariantCulture, DateTimeStyles.None).DateTime;
                 }
 
                 //Zmazanie informácií o čase 

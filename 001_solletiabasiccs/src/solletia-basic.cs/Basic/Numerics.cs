@@ -275,7 +275,7 @@ namespace Solletia.Basic {
                     break;
                 case enm_RoundType.Up:
                     if (u_Places >= 0) {
-                        v_X = Convert.ToDecimal(System.Math.Truncate(u_Number * Convert.ToDecimal(System.Math.Pow(10d, u_Places + 1))));
+                        v_X = u_Number * Convert.ToDecimal(System.Math.Pow(10d, u_Places + 1));
                         v_X = v_X / 10;
                         v_X = v_X < 0 ? System.Math.Floor(v_X) : System.Math.Ceiling(v_X);
                         v_X = Convert.ToDecimal(Convert.ToDouble(v_X) / System.Math.Pow(10d, u_Places));
@@ -363,7 +363,8 @@ namespace Solletia.Basic {
         /// <param name="bParThousandSeparator">Oddeľovač tisícov</param>
         /// <returns>string</returns>
         public static string Format_Point(decimal dNumber, int intParDecimalPlaces = 2, bool bParThousandSeparator = false) {
-            string vResult = dNumber.ToString();
+            var vNumberFormat = new NumberFormatInfo { NumberDecimalSeparator = ".", NumberGroupSeparator = " " };
+            string vResult = dNumber.ToString((bParThousandSeparator ? "N" : "F") + intParDecimalPlaces, vNumberFormat);
             vResult = vResult.Replace(",", ".");
             return vResult;
         }
@@ -417,7 +418,7 @@ namespace Solletia.Basic {
         /// <param name="u_Value"></param>
         public static bool ConvertVB6_To_Boolean(object u_Value) {
             try {
-                if (byte.Parse((string)u_Value) == 1) {
+                if (Convert.ToByte(u_Value) == 1) {
                     return true;
                 }
                 else {

@@ -5,7 +5,7 @@ namespace Solletia.Basic.NET {
     public class InternetChecker {
         public static bool IsInternetAvailable() {
             try {
-                Ping myPing = new Ping();
+                using Ping myPing = new Ping();
                 String host = "www.google.com";
                 PingReply reply = myPing.Send(host);
                 return (reply.Status == IPStatus.Success);

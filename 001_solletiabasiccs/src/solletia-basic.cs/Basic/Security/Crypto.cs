@@ -70,7 +70,7 @@ namespace Solletia.Basic.Security {
         /// <param name="uText">Text na zašifrovanie</param>
         /// <param name="uKey">Kľuč na šifrovanie, kľuč sa následne musí použiť aj na dešifrovanie</param>
         /// <param name="uPDSAEncryptionType">Použitý algoritmus na šifrovanie</param>
-        /// <returns></returns>
+        /// <returns>Zašifrovaný text; null pri prázdnom texte alebo pri chybe</returns>
         public static string EncryptText(string uText, string uKey, PDSAEncryptionTypes uPDSAEncryptionType = PDSAEncryptionTypes.Rijndeal) {
             string vResult = null;
             CryptoStream vCryptoStream = null;
@@ -91,6 +91,7 @@ namespace Solletia.Basic.Security {
             }
             catch (Exception ex) {
                 Console.WriteLine(ex.Message);
+                vResult = null;
             }
             finally {
 
@@ -106,7 +107,7 @@ namespace Solletia.Basic.Security {
         /// <param name="uEncryptedText">Text na dešifrovanie</param>
         /// <param name="uKey">Kľuč, ktorý bol použitý na šifrovanie</param>
         /// <param name="uPDSAEncryptionType">Použitý algoritmus na šifrovanie</param>
-        /// <returns></returns>
+        /// <returns>Dešifrovaný text; prázdny reťazec pri prázdnom vstupe, null pri chybe (napr. nesprávny kľúč)</returns>
         public static string DecryptText(string uEncryptedText, string uKey, PDSAEncryptionTypes uPDSAEncryptionType = PDSAEncryptionTypes.Rijndeal) {
             string vResult = null;
 
@@ -132,6 +133,7 @@ namespace Solletia.Basic.Security {
             }
             catch (Exception ex) {
                 Console.WriteLine(ex.Message);
+                vResult = null;
             }
             finally {
                 if (vCryptoStream != null) {

@@ -32,7 +32,7 @@ namespace Solletia.Basic.Drawing.QRCode.Data.PayMe
                 string patern;
                 if (iban.StartsWith("SK"))
                 {
-                    patern = @"^SK[0-9]{2}[0-9]{4}[0-9]{6}[0-9]{10}";
+                    patern = @"^SK[0-9]{2}[0-9]{4}[0-9]{6}[0-9]{10}$";
                 }
                 else
                 {
@@ -115,7 +115,10 @@ namespace Solletia.Basic.Drawing.QRCode.Data.PayMe
                     pi = pi.Substring(0, 35);
                 }
 
-                Regex.IsMatch(pi, patern);
+                if (!Regex.IsMatch(pi, patern))
+                {
+                    throw new ArgumentException("Neplatná hodnota parametra 'Payment identification'.");
+                }
                 query["PI"] = pi;
             }
             return this;
