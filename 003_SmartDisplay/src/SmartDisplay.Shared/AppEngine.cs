@@ -251,10 +251,10 @@ namespace SmartDisplay.Shared.AppEngine
 
 		public void Disconnect()
 		{
-			ExaException myEx = ExaException.GetDefault();
+			ExaException myEx = z_CheckIsBusy();
+			if (myEx.Result == false) { return; }
 			try
 			{
-				myEx = z_CheckIsBusy();
 				prp_IsBusy = true;
 
 				try
@@ -305,7 +305,8 @@ namespace SmartDisplay.Shared.AppEngine
 				if (u_CheckIsBusy)
 				{
 					myEx = z_CheckIsBusy();
-					if (!myEx.Result) { return myEx; }
+					//zaneprázdnenosť patrí inej akcii, finally ju nesmie zrušiť
+					if (!myEx.Result) { u_CheckIsBusy = false; return myEx; }
 					prp_IsBusy = true;
 				}
 

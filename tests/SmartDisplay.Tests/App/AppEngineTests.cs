@@ -129,6 +129,19 @@ public class AppEngineTests
 	}
 
 	[Fact]
+	public async Task Disconnect_WhileAnotherOperationIsBusy_LeavesItsLock()
+	{
+		await using OberonTestServer server = await Start();
+		using AppEngine engine = server.CreateEngine();
+		// a connect that is still running holds the lock
+		typeof(AppEngine).GetField("prp_IsBusy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(engine, true);
+
+		engine.Disconnect();
+
+		Assert.True(engine.IsBusy);
+	}
+
+	[Fact]
 	public async Task SavedSettings_AreLoadedByNewAppEngine()
 	{
 		await using OberonTestServer server = await Start();

@@ -70,6 +70,11 @@ public class PagesTests
 		Assert.NotEqual(firstQRCode, payment.Find("img.qr-code").GetAttribute("src"));
 		Assert.Equal(expectedQRCode, payment.Find("img.qr-code").GetAttribute("src"));
 
+		// a payment too long for a QR code must not leave the previous payment's code on screen
+		model.From(new DisplayData { ShowMode = 24, Payment = new DisplayDataPayment { QRCodeData = new string('x', 3000) } });
+		payment.Render(p => p.Add(d => d.displayData, model));
+		Assert.Equal(string.Empty, payment.Find("img.qr-code").GetAttribute("src"));
+
 		model.From(new DisplayData { ShowMode = 31, Texts = new DisplayDataTexts { TextHtml1 = "<b>Zaplatené</b>", TextHtml2 = "Dovidenia" } });
 		var texts = ctx.Render<Display>(p => p.Add(d => d.displayData, model));
 

@@ -42,6 +42,8 @@ public partial class QRCode : ComponentBase
 		}
 		catch (Exception)
 		{
+			//starý QR kód (napr. predchádzajúca platba) sa nesmie ďalej zobrazovať
+			this.QRCodeImgData = string.Empty;
 		}
 	}
 }

@@ -29,8 +29,15 @@ namespace SmartDisplay.Shared.Components
 					await JSRuntime.InvokeVoidAsync("startScreensaverAnimation"); // Initial animation
 					_timer = new Timer(async _ =>
 					{
-						CurrentTime = DateTime.Now.ToString("HH:mm:ss");
-						await InvokeAsync(StateHasChanged);
+						try
+						{
+							CurrentTime = DateTime.Now.ToString("HH:mm:ss");
+							await InvokeAsync(StateHasChanged);
+						}
+						catch (Exception)
+						{
+							//komponent už môže byť zrušený
+						}
 					}, null, 0, 1000);
 
 				}

@@ -65,6 +65,7 @@ namespace SmartDisplay.Shared.AppEngine.AppConfiguration
             try
             {
                 ShowCompanyLogo = true;
+                CustomerDisplayName = string.Empty;
             }
             catch (Exception ex)
             {

@@ -22,11 +22,11 @@ namespace SmartDisplay.Shared.Components
             _appEngine.RunTimeData.DataChanges += RefreshDisplayData;
         }
 
-        private void RefreshDisplayData(AppEngine.AppEngineClasses.RunTimeData.cls_DataChangesEventArgs dataChangeArgs)
+        private async void RefreshDisplayData(AppEngine.AppEngineClasses.RunTimeData.cls_DataChangesEventArgs dataChangeArgs)
         {
             try
             {
-                InvokeAsync(async () =>
+                await InvokeAsync(async () =>
                 {
                     if (displayData.ShowMode == DisplayData.enm_ShowMode.SetBillUpdate)
                     {
