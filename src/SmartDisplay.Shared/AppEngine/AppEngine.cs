@@ -142,7 +142,7 @@ namespace SmartDisplay.Shared.AppEngine
 				tmpEx = await z_Connect(AppConfiguration.WebServiceSettings);
 				if (tmpEx.Result)
 				{
-					await RunTimeData.LoadDispayData();
+					await RunTimeData.LoadDisplayData();
 				}
 
 				prp_IsBusy = false;
@@ -202,8 +202,7 @@ namespace SmartDisplay.Shared.AppEngine
 
 				if (tmp_NeedSetBaseAddress)
 				{
-					Exa.OBERON.ServicesCashRegisterGen2.Client.Exceptions.ExaException SetBaseAddressResult = null;
-					SetBaseAddressResult = WebServiceClient.SetBaseAddress(@"http://" + u_WebServiceSettings.URL);
+					Exa.OBERON.ServicesCashRegisterGen2.Client.Exceptions.ExaException SetBaseAddressResult = WebServiceClient.SetBaseAddress(@"http://" + u_WebServiceSettings.URL);
 					if (SetBaseAddressResult?.Result == false)
 					{
 						myEx = ExaException.Get($"Nastavenie IP adresy webovej služby zlyhalo. {SetBaseAddressResult?.Message}", 9205);

@@ -57,11 +57,11 @@ namespace SmartDisplay.Shared.Models
 				this.PriceTotal = u_WsDisplayDataBill.PriceTotal;
 				this.SelectedItemIndex = u_WsDisplayDataBill.SelectedItemIndex;
 
-				foreach (var item1 in u_WsDisplayDataBill.Items)
+				foreach (var lc_WsItem in u_WsDisplayDataBill.Items)
 				{
-					var item2 = new DisplayDataBillItem();
-					item2.From(item1);
-					this.Items.Add(item2);
+					var lc_Item = new DisplayDataBillItem();
+					lc_Item.From(lc_WsItem);
+					this.Items.Add(lc_Item);
 				}
 			}
 			catch (Exception)

@@ -92,7 +92,7 @@ public class AppEngineTests
 
 		Assert.True((await engine.Connect()).Result);
 		engine.AppConfiguration.SmartDisplaySettings.CustomerDisplayName = "Displej X";
-		var unknownDisplay = await engine.RunTimeData.LoadDispayData();
+		var unknownDisplay = await engine.RunTimeData.LoadDisplayData();
 		Assert.False(unknownDisplay.Result);
 		Assert.Equal(1002, unknownDisplay.ErrNumber);
 		Assert.Contains("CustomerDisplay_Get Error: Neznámy zákaznícky displej 'Displej X'", unknownDisplay.Message);

@@ -84,14 +84,14 @@ namespace SmartDisplay.Shared.AppEngine.AppConfiguration
 
         private AppEngine _AppEngine;
         public readonly WebServiceSettings WebServiceSettings;
-        public readonly SmartDispley SmartDisplaySettings;
+        public readonly SmartDisplaySettings SmartDisplaySettings;
 
         public MainAppConfiguration(AppEngine u_AppEngine)
         {
             _AppEngine = u_AppEngine;
 
             WebServiceSettings = new WebServiceSettings(_AppEngine._localStorage);
-            SmartDisplaySettings = new SmartDispley(_AppEngine._localStorage);
+            SmartDisplaySettings = new SmartDisplaySettings(_AppEngine._localStorage);
         }
 
 
@@ -117,7 +117,7 @@ namespace SmartDisplay.Shared.AppEngine.AppConfiguration
             }
             catch (Exception ex)
             {
-                _AppEngine?.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 3, string.Format("{0} - Load: {1}.", CONST_ClassName, ex.Message));
+                _AppEngine?.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, (int)AppEngine.enm_LogTraceEventNumber.Application_UI, string.Format("{0} - Load: {1}.", CONST_ClassName, ex.Message));
             }
         }
 
@@ -138,7 +138,7 @@ namespace SmartDisplay.Shared.AppEngine.AppConfiguration
             }
             catch (Exception ex)
             {
-                _AppEngine?.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, 3, string.Format("{0} - Save: {1}.", CONST_ClassName, ex.Message));
+                _AppEngine?.Logger.TraceEvent(System.Diagnostics.TraceEventType.Error, (int)AppEngine.enm_LogTraceEventNumber.Application_UI, string.Format("{0} - Save: {1}.", CONST_ClassName, ex.Message));
             }
         }
 

@@ -147,9 +147,7 @@ namespace SmartDisplay.Shared.AppEngine.AppEngineClasses
 			{
 				DeviceListArg tmp_ListArg = new DeviceListArg();
 				tmp_ListArg.DeviceType = 7;
-				ResultModel<List<Device>> tmp_Result = null;
-
-				tmp_Result = await AppEngine.WebServiceClient.Common.DeviceList(tmp_ListArg);
+				ResultModel<List<Device>> tmp_Result = await AppEngine.WebServiceClient.Common.DeviceList(tmp_ListArg);
 				if (tmp_Result == null)
 				{
 					myEx = ExaException.Get($"DeviceList Unknown Error.", 0);
@@ -182,16 +180,14 @@ namespace SmartDisplay.Shared.AppEngine.AppEngineClasses
 			return myEx;
 		}
 
-		public async Task<ExaException> LoadDispayData()
+		public async Task<ExaException> LoadDisplayData()
 		{
 			ExaException myEx = ExaException.GetDefault();
 			try
 			{
 				CustomerDisplayGetArg tmp_DisplayGetArg = new CustomerDisplayGetArg();
 				tmp_DisplayGetArg.CustomerDisplayName = AppEngine.AppConfiguration.SmartDisplaySettings.CustomerDisplayName;
-				ResultModel<DisplayData> tmp_Result = null;
-
-				tmp_Result = await AppEngine.WebServiceClient.CustomerDisplay.CashRegister_CustomerDisplay_Get(tmp_DisplayGetArg);
+				ResultModel<DisplayData> tmp_Result = await AppEngine.WebServiceClient.CustomerDisplay.CashRegister_CustomerDisplay_Get(tmp_DisplayGetArg);
 				if (tmp_Result == null)
 				{
 					myEx = ExaException.Get($"CustomerDisplay_Get Unknown Error.", 0);
@@ -205,7 +201,7 @@ namespace SmartDisplay.Shared.AppEngine.AppEngineClasses
 
 				prp_DisplayData.Clear();
 				prp_DisplayData = tmp_Result.data;
-				System.Console.WriteLine($"LoadDispayData - ShowMode={prp_DisplayData.ShowMode}, PriceTotal={prp_DisplayData.Bill.PriceTotal}, Items.Count={prp_DisplayData.Bill.Items.Count}");
+				System.Console.WriteLine($"LoadDisplayData - ShowMode={prp_DisplayData.ShowMode}, PriceTotal={prp_DisplayData.Bill.PriceTotal}, Items.Count={prp_DisplayData.Bill.Items.Count}");
 
 				OnDataChanges(new RunTimeData.cls_DataChangesEventArgs(RunTimeData.cls_DataChangesEventArgs.enm_DataChangeEvidence.DisplayData));
 				myEx.Result = true;
@@ -255,7 +251,7 @@ namespace SmartDisplay.Shared.AppEngine.AppEngineClasses
 				{
 					if (tmp_PollItem.Type == "CUSTOMERDISPLAY")
 					{
-						ExaException tmpExL = await LoadDispayData();
+						ExaException tmpExL = await LoadDisplayData();
 						if (tmpExL == null)
 						{
 							myEx = ExaException.Get($"DisplayPoll Unspecified Error.", 0);

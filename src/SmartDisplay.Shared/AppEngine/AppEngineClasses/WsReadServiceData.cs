@@ -29,8 +29,7 @@ namespace SmartDisplay.Shared.AppEngine.AppEngineClasses
 			get
 			{
 				if (Ping_LastExecute == default) { Ping_LastExecute = DateTime.Now; }
-				TimeSpan tmp_Time = default;
-				tmp_Time = DateTime.Now.Subtract(Ping_LastExecute);
+				TimeSpan tmp_Time = DateTime.Now.Subtract(Ping_LastExecute);
 
 				if (tmp_Time.TotalSeconds > CONST_PingInterval) return true;
 

@@ -15,13 +15,13 @@ public partial class WebServiceSettings : ComponentBase
 {
     private bool isSSL { get; set; }
 
-    private string iPAddress { get; set; } = string.Empty;
+    private string ipAddress { get; set; } = string.Empty;
     private string userName { get; set; } = string.Empty;
     private string userPassword { get; set; } = string.Empty;
 
     protected override void OnInitialized()
     {
-        iPAddress = _appEngine.AppConfiguration.WebServiceSettings.URL ?? "192.168.16.236:21002";
+        ipAddress = _appEngine.AppConfiguration.WebServiceSettings.URL ?? "192.168.16.236:21002";
         userName = _appEngine.AppConfiguration.WebServiceSettings.UserName ?? "system";
         userPassword = _appEngine.AppConfiguration.WebServiceSettings.UserPassword;
 
@@ -49,12 +49,12 @@ public partial class WebServiceSettings : ComponentBase
 
         try
         {
-            var _webServiceSettings = new AppEngine.AppConfiguration.WebServiceSettings(_appEngine._localStorage);
-            _webServiceSettings.URL = iPAddress;
-            _webServiceSettings.UserName = userName;
-            _webServiceSettings.UserPassword = userPassword;
+            var tmp_WebServiceSettings = new AppEngine.AppConfiguration.WebServiceSettings(_appEngine._localStorage);
+            tmp_WebServiceSettings.URL = ipAddress;
+            tmp_WebServiceSettings.UserName = userName;
+            tmp_WebServiceSettings.UserPassword = userPassword;
 
-            loException = await _appEngine.TestCommunication(_webServiceSettings);
+            loException = await _appEngine.TestCommunication(tmp_WebServiceSettings);
 
             if (!loException.Result)
             {
@@ -77,10 +77,9 @@ public partial class WebServiceSettings : ComponentBase
 
     private void SaveSettings()
     {
-        ExaException loException = ExaException.GetDefault();
         try
         {
-            _appEngine.AppConfiguration.WebServiceSettings.URL = iPAddress;
+            _appEngine.AppConfiguration.WebServiceSettings.URL = ipAddress;
             _appEngine.AppConfiguration.WebServiceSettings.UserName = userName;
             _appEngine.AppConfiguration.WebServiceSettings.UserPassword = userPassword;
             _appEngine.AppConfiguration.WebServiceSettings.Save();

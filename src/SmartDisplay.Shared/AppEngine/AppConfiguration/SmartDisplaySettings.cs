@@ -3,7 +3,7 @@ using System;
 
 namespace SmartDisplay.Shared.AppEngine.AppConfiguration
 {
-    public class SmartDispley
+    public class SmartDisplaySettings
     {
         private const string SECTION_NAME = "SmartDisplay";
 
@@ -13,7 +13,7 @@ namespace SmartDisplay.Shared.AppEngine.AppConfiguration
 
         public string CustomerDisplayName = string.Empty;
 
-        public SmartDispley(ILocalStorageService localStorage)
+        public SmartDisplaySettings(ILocalStorageService localStorage)
         {
             _localStorage = localStorage;
         }

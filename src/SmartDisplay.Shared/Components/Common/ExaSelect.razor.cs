@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace SmartDisplay.Shared.Components.Common
 {
-	public partial class ZalvonoSelect
+	public partial class ExaSelect
 	{
 		[Parameter]
 		public string Label { get; set; } = string.Empty;
