@@ -75,7 +75,6 @@ namespace Solletia.Basic {
             bool bResult = false;
 
             #region Presádzka
-            bResult = false;
             if (u_Date.Year == 1 & u_Date.Month == 1 & u_Date.Day == 1) {
                 if (u_Date.Hour == 0 & u_Date.Minute == 0 & u_Date.Second == 0 & u_Date.Millisecond == 0) {
                     return false;
@@ -220,15 +219,15 @@ namespace Solletia.Basic {
                     vResult = vDateTimeRounded.AddMinutes(u_MinutesInterval - vModulo);
                     break;
                 case enm_RoundingDirection.Down:
-                    vResult = vDateTimeRounded.AddMinutes((double)(-1 * vModulo));
+                    vResult = vDateTimeRounded.AddMinutes(-1 * vModulo);
                     break;
                 default:
                     //Matematicky
                     if (vModulo >= (u_MinutesInterval / 2d)) {
-                        vResult = vDateTimeRounded.AddMinutes((double)(u_MinutesInterval - vModulo));
+                        vResult = vDateTimeRounded.AddMinutes(u_MinutesInterval - vModulo);
                     }
                     else {
-                        vResult = vDateTimeRounded.AddMinutes((double)(-1 * vModulo));
+                        vResult = vDateTimeRounded.AddMinutes(-1 * vModulo);
                     }
 
                     break;

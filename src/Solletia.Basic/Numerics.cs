@@ -238,11 +238,6 @@ namespace Solletia.Basic {
             //Pomocne premenne
 
 
-            v_ComputeResult = default;
-            v_X = default;
-            v_Temp = default;
-
-
             v_ComputeResult = u_Number;
 
             if (u_Number == decimal.Zero) {
@@ -340,7 +335,7 @@ namespace Solletia.Basic {
         /// <returns>byte</returns>
         public static byte GetNumericPrecision(decimal u_Value) {
             try {
-                for (byte v_I = 0, loopTo = 6; v_I <= loopTo; v_I++) {
+                for (byte v_I = 0; v_I <= 6; v_I++) {
                     if (u_Value == Round(u_Value, v_I, enm_RoundType.Math)) {
                         return v_I;
                     }

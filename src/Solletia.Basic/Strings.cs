@@ -102,7 +102,7 @@ namespace Solletia.Basic {
             var vNormalizedString = u_Text.Normalize(System.Text.NormalizationForm.FormD);
             var vStringBuilder = new StringBuilder();
 
-            for (int i = 0, loopTo = vNormalizedString.Length - 1; i <= loopTo; i++) {
+            for (int i = 0; i < vNormalizedString.Length; i++) {
                 if (CharUnicodeInfo.GetUnicodeCategory(vNormalizedString[i]) != UnicodeCategory.NonSpacingMark) {
                     vStringBuilder.Append(vNormalizedString[i]);
                 }

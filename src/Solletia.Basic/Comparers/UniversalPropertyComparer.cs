@@ -45,13 +45,13 @@ namespace Solletia.Basic.Comparers
                 object lc_yvalue;
                 if (this.lc_ListSortDirection == ListSortDirection.Ascending)
                 {
-                    lc_xvalue = lo_xPropertyInfo.GetValue((object)x, (object[])null);
-                    lc_yvalue = lo_yPropertyInfo.GetValue((object)y, (object[])null);
+                    lc_xvalue = lo_xPropertyInfo.GetValue(x, null);
+                    lc_yvalue = lo_yPropertyInfo.GetValue(y, null);
                 }
                 else
                 {
-                    lc_xvalue = lo_yPropertyInfo.GetValue((object)y, (object[])null);
-                    lc_yvalue = lo_xPropertyInfo.GetValue((object)x, (object[])null);
+                    lc_xvalue = lo_yPropertyInfo.GetValue(y, null);
+                    lc_yvalue = lo_xPropertyInfo.GetValue(x, null);
                 }
                 if (lc_xvalue is DateTime)
                 {

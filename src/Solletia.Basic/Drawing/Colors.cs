@@ -39,41 +39,41 @@ namespace Solletia.Basic.Drawing
                 m_Result.Lightness = ((double)vMax / 255);
                 if (vMax == 0)
                 {
-                    m_Result.Saturation = (double)0.0;
+                    m_Result.Saturation = 0.0;
                 }
                 else
                 {
-                    m_Result.Saturation = ((double)diff / (double)vMax);
+                    m_Result.Saturation = ((double)diff / vMax);
                 }
 
                 double diffRatio;
                 if (diff == 0)
                 {
-                    diffRatio = (double)0.0;
+                    diffRatio = 0.0;
                 }
                 else
                 {
-                    diffRatio = ((double)60.0 / diff);
+                    diffRatio = (60.0 / diff);
                 }
 
                 if (vMax == u_Color.R)
                 {
                     if (u_Color.G < u_Color.B)
                     {
-                        m_Result.Hue = (360 + diffRatio * ((double)u_Color.G - (double)u_Color.B)) / 360;
+                        m_Result.Hue = (360 + diffRatio * (u_Color.G - u_Color.B)) / 360;
                     }
                     else
                     {
-                        m_Result.Hue = (diffRatio * ((double)u_Color.G - (double)u_Color.B)) / 360;
+                        m_Result.Hue = (diffRatio * (u_Color.G - u_Color.B)) / 360;
                     }
                 }
                 else if (vMax == u_Color.G)
                 {
-                    m_Result.Hue = (120 + diffRatio * ((double)u_Color.B - (double)u_Color.R)) / 360;
+                    m_Result.Hue = (120 + diffRatio * (u_Color.B - u_Color.R)) / 360;
                 }
                 else if (vMax == u_Color.B)
                 {
-                    m_Result.Hue = (240 + diffRatio * ((double)u_Color.R - (double)u_Color.G)) / 360;
+                    m_Result.Hue = (240 + diffRatio * (u_Color.R - u_Color.G)) / 360;
                 }
                 else
                 {
@@ -97,7 +97,7 @@ namespace Solletia.Basic.Drawing
                 int colorMin;
                 int vMax;
 
-                double hue = (double)HSVValues.Hue;
+                double hue = HSVValues.Hue;
 
                 vMax = RoundColorValue(HSVValues.Lightness * 255);
                 colorMin = RoundColorValue((1 - HSVValues.Saturation) * (HSVValues.Lightness / 1) * 255);
@@ -312,7 +312,7 @@ namespace Solletia.Basic.Drawing
                 }
                 m_Result = Convert_HSL_ToColor(m_HSL);
 
-                m_Result = System.Drawing.Color.FromArgb((int)m_Opacity, m_Result);
+                m_Result = System.Drawing.Color.FromArgb(m_Opacity, m_Result);
 
             }
             catch (Exception)
@@ -426,7 +426,7 @@ namespace Solletia.Basic.Drawing
             /// <summary>Vracia Hue v stupňov (intervál 0 - 360)</summary>
             public int Hue_Int
             {
-                get { return (int)System.Math.Round(((double)(this.Hue * 360)), 0, MidpointRounding.AwayFromZero); }
+                get { return (int)System.Math.Round(this.Hue * 360, 0, MidpointRounding.AwayFromZero); }
                 set
                 {
                     if (value < 0)
@@ -437,7 +437,7 @@ namespace Solletia.Basic.Drawing
                     {
                         value = 360;
                     }
-                    prp_Hue = System.Math.Round((double)(value / (double)(360)), 3, MidpointRounding.AwayFromZero);
+                    prp_Hue = System.Math.Round(value / 360d, 3, MidpointRounding.AwayFromZero);
                 }
             }
 
@@ -462,7 +462,7 @@ namespace Solletia.Basic.Drawing
             /// <summary>Vracia Saturation ako integer v intervale 0-255</summary>
             public int Saturation_Int
             {
-                get { return (int)System.Math.Round(((double)(Saturation * 255)), 0, MidpointRounding.AwayFromZero); }
+                get { return (int)System.Math.Round(Saturation * 255, 0, MidpointRounding.AwayFromZero); }
                 set
                 {
                     if (value < 0)
@@ -473,14 +473,14 @@ namespace Solletia.Basic.Drawing
                     {
                         value = 255;
                     }
-                    prp_Saturation = System.Math.Round((double)(value / (double)(255)), 3, MidpointRounding.AwayFromZero);
+                    prp_Saturation = System.Math.Round(value / 255d, 3, MidpointRounding.AwayFromZero);
                 }
             }
 
             /// <summary>Vráti hodnotu Saturation v percentách interval 0% - 100%</summary>
             public int Saturation_Percent
             {
-                get { return (int)System.Math.Round(((double)(Saturation * 100)), 0, MidpointRounding.AwayFromZero); }
+                get { return (int)System.Math.Round(Saturation * 100, 0, MidpointRounding.AwayFromZero); }
                 set
                 {
                     if (value < 0)
@@ -491,7 +491,7 @@ namespace Solletia.Basic.Drawing
                     {
                         value = 100;
                     }
-                    prp_Saturation = System.Math.Round((double)(value / (double)(100)), 3, MidpointRounding.AwayFromZero);
+                    prp_Saturation = System.Math.Round(value / 100d, 3, MidpointRounding.AwayFromZero);
                 }
             }
 
@@ -526,7 +526,7 @@ namespace Solletia.Basic.Drawing
                     {
                         value = 255;
                     }
-                    prp_Lightness = System.Math.Round((double)(value / (double)(255)), 3, MidpointRounding.AwayFromZero);
+                    prp_Lightness = System.Math.Round(value / 255d, 3, MidpointRounding.AwayFromZero);
                 }
             }
 
@@ -652,9 +652,9 @@ namespace Solletia.Basic.Drawing
                     {
                         m_Lightness = 0;
                     }
-                    prp_Hue = System.Math.Round((double)(m_Hue / (double)360), C_HSL_RoundingDecimal);
-                    prp_Saturation = System.Math.Round((double)(m_Saturation / (double)100), C_HSL_RoundingDecimal);
-                    prp_Lightness = System.Math.Round((double)(m_Lightness / (double)100), C_HSL_RoundingDecimal);
+                    prp_Hue = System.Math.Round(m_Hue / 360d, C_HSL_RoundingDecimal);
+                    prp_Saturation = System.Math.Round(m_Saturation / 100d, C_HSL_RoundingDecimal);
+                    prp_Lightness = System.Math.Round(m_Lightness / 100d, C_HSL_RoundingDecimal);
                 }
                 catch (Exception)
                 {
@@ -798,7 +798,7 @@ namespace Solletia.Basic.Drawing
                 }
             }
 
-            public bool Equals(stc_HSL u_HSLColor, byte u_DecimalPlaces = 15)
+            public bool Equals(stc_HSL u_HSLColor, byte u_DecimalPlaces = C_HSL_RoundingDecimal)
             {
                 try
                 {

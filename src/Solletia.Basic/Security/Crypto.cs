@@ -109,9 +109,7 @@ namespace Solletia.Basic.Security {
         /// <param name="uPDSAEncryptionType">Použitý algoritmus na šifrovanie</param>
         /// <returns>Dešifrovaný text; prázdny reťazec pri prázdnom vstupe, null pri chybe (napr. nesprávny kľúč)</returns>
         public static string DecryptText(string uEncryptedText, string uKey, PDSAEncryptionTypes uPDSAEncryptionType = PDSAEncryptionTypes.Rijndeal) {
-            string vResult = null;
-
-            vResult = string.Empty;
+            string vResult = string.Empty;
             if (string.IsNullOrEmpty(uEncryptedText)) {
                 return vResult;
             }
@@ -159,11 +157,8 @@ namespace Solletia.Basic.Security {
         /// <param name="uByteArray">Pole bytov</param>
         /// <returns>Hash (Windows Hash MD5)</returns>
         public static byte[] GetHashMD5_Bytes(byte[] uByteArray) {
-            var localbytescrypto = new byte[] { };
-            var localbytescryptoBytes = localbytescrypto;
             var vMD5 = new MD5CryptoServiceProvider();
-            localbytescryptoBytes = vMD5.ComputeHash(uByteArray);
-            return localbytescryptoBytes;
+            return vMD5.ComputeHash(uByteArray);
         }
 
         /// <summary>
@@ -182,7 +177,6 @@ namespace Solletia.Basic.Security {
         /// <param name="u_ByteArray">Pole bytov</param>
         /// <returns>Hash (Windows Hash SHA1)</returns>
         public static string GetHashSHA1_Text(byte[] u_ByteArray) {
-            var unicodeEncoding = new UnicodeEncoding();
             return Convert.ToBase64String(Crypto.GetHashSHA1_Bytes(u_ByteArray));
         }
 
@@ -192,11 +186,8 @@ namespace Solletia.Basic.Security {
         /// <param name="u_ByteArray">Pole bytov</param>
         /// <returns>Hash (Windows Hash SHA1)</returns>
         public static byte[] GetHashSHA1_Bytes(byte[] u_ByteArray) {
-            var localbytescrypto = new byte[] { };
-            var localbytescryptoBytes = localbytescrypto;
             var vSHA1 = new SHA1CryptoServiceProvider();
-            localbytescryptoBytes = vSHA1.ComputeHash(u_ByteArray);
-            return localbytescryptoBytes;
+            return vSHA1.ComputeHash(u_ByteArray);
         }
         #endregion
         #endregion

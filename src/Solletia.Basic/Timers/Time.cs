@@ -85,8 +85,8 @@ namespace Solletia.Basic.Timers {
         public static bool IsTimeOut(int startTicks, int miliSeconds) {
             try {
                 unchecked {
-                    uint startTemp = (uint)(startTicks - (int)-2147483648);
-                    uint endTemp = (uint)(Environment.TickCount - (int)-2147483648);
+                    uint startTemp = (uint)(startTicks - int.MinValue);
+                    uint endTemp = (uint)(Environment.TickCount - int.MinValue);
                     uint diff;
                     /// s intervalmi casu
                     if (startTemp <= endTemp) {

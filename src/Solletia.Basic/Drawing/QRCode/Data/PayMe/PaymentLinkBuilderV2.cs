@@ -22,9 +22,9 @@ namespace Solletia.Basic.Drawing.QRCode.Data.PayMe
         public static readonly PaymentType p_PersonToPerson = new PaymentType('p');
     }
 
+    /// <summary>Deklarácia triedy pre vytvorenie PayMe URI link pre Payme.sk - PayMe v.2</summary>
     public class PaymentLinkBuilderV2
     {
-        /// <summary>Deklarácia triedy pre vytvorenie PayMe URI link pre Payme.sk - PayMe v.2</summary>
         /// <summary>Adresa pre PayMe platbu - Platby s QR kódom</summary>
         public const string PaymentLinkDomain = "payme.sk";
 
